@@ -33,13 +33,13 @@ public static class Host
         var line = Engine.sceneName;
         foreach (var g in Engine.scene)
         {
-            var p = g.transform.position;
             if (g.GetComponent<Text>() is Text text)
             {
                 line += $" | {g.name} {text.text}";
             }
             if (g.GetComponent<SpriteRenderer>() is SpriteRenderer sprite)
             {
+                var p = g.transform.position;
                 line += FormattableString.Invariant($" | {g.name} {p.x:0.00},{p.y:0.00}") + (sprite.flipX ? " flipped" : "");
                 line += string.Concat(g.GetComponent<Animator>()?.bools.Where(b => b.Value).Select(b => " " + b.Key) ?? []);
             }
