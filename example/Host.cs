@@ -19,7 +19,6 @@ public static class Host
     public static void Begin(string scene)
     {
         Engine.build = Build;
-        Engine.quit = false;
         Engine.Load(scene);
     }
 

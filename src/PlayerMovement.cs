@@ -10,14 +10,13 @@ public class PlayerMovement : MonoBehaviour
     public Text txtHiScore;
     public static int score;
     public static int hp;
-    public static int hiscore;
+    public static int hiscore = 1*10000;
     // Start is called before the first frame update
     void Start()
     {
-        // Statics persist across scene loads, so they are reset each time the play scene starts.
+        // Statics persist across scene loads, so score and hp are reset each time the play scene starts.
         score = 0;
         hp=5;
-        hiscore = 1*10000;
     }
 
     // Update is called once per frame

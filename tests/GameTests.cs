@@ -150,5 +150,8 @@ public class GameTests
         PlayerMovement.score = 10000;
         student.transform.position = new Vector3(-34.5f, -0.6f, 0);
         Assert.Contains("Score 10100 | HP 5 | HiScore 10100", Run(2));
+        Play();
+        Assert.Contains("HiScore 10100", Run());
+        PlayerMovement.hiscore = 10000;
     }
 }
