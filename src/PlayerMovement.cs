@@ -10,7 +10,7 @@ public class PlayerMovement : MonoBehaviour
     public Text txtHiScore;
     public static int score;
     public static int hp;
-    public static int hiscore = 1*10000;
+    public static int hiscore = 10000;
     // Start is called before the first frame update
     void Start()
     {
